@@ -1,0 +1,6 @@
+public enum UIPopupType
+{
+    OneButtonPopup,
+    TwoButtonPopup,
+    LoadingPopup
+}

@@ -1,0 +1,9 @@
+public enum UIScreenType
+{
+    MainMenu,
+    Settings,
+    LevelSelection,
+    WeaponSelection,
+    Loading,
+    Store
+}
