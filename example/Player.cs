@@ -34,13 +34,7 @@ public static class Player
         switch (words[0])
         {
             case "click":
-                Button button = Buttons().FirstOrDefault(b => b.name == argument && IsClickable(b))
-                    ?? Buttons().FirstOrDefault(b => b.transform.GetComponentsBelow<Text>().Any(t => t.text == argument) && IsClickable(b));
-                if (button == null)
-                {
-                    throw new ArgumentException("no button to click named " + argument);
-                }
-                button.onClick.Invoke();
+                Click(argument);
                 break;
             case "key":
                 Host.Press((KeyCode)Enum.Parse(typeof(KeyCode), argument, true));
@@ -56,6 +50,20 @@ public static class Player
                 throw new ArgumentException("unknown command " + words[0]);
         }
         Host.Run(SettleSeconds);
+    }
+
+    /// <summary>
+    /// Clicks a clickable button named by its object, else one with that text on it.
+    /// </summary>
+    public static void Click(string name)
+    {
+        Button button = Buttons().FirstOrDefault(b => b.name == name && IsClickable(b))
+            ?? Buttons().FirstOrDefault(b => b.transform.GetComponentsBelow<Text>().Any(t => t.text == name) && IsClickable(b));
+        if (button == null)
+        {
+            throw new ArgumentException("no button to click named " + name);
+        }
+        button.onClick.Invoke();
     }
 
     /// <summary>

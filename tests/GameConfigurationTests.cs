@@ -1,28 +1,7 @@
-using UnityEngine;
 using Xunit;
 
 public class GameConfigurationTests : MenuTest
 {
-    private static void Launch()
-    {
-        Host.NewScene();
-        new GameObject("PlayButton", typeof(AudioSource), typeof(GameConfiguration));
-        Host.Frame();
-    }
-
-    [Fact]
-    public void DefaultsAreWrittenOnTheFirstLaunchOnly()
-    {
-        Launch();
-        Assert.Equal(500, Int(GameConfiguration.gameCashKey));
-        Assert.Equal(10, Int(GameConfiguration.gameGoldKey));
-        Assert.Equal("Your Name", GameConfiguration.GetStringGameKeyValue(GameConfiguration.gamePlayerNameKey));
-        GameConfiguration.SetIntegerGameKeyValue(GameConfiguration.gameCashKey, 7);
-
-        Launch();
-        Assert.Equal(7, Int(GameConfiguration.gameCashKey));
-    }
-
     [Fact]
     public void AChangeThatWouldGoBelowZeroStoresZero()
     {

@@ -98,6 +98,7 @@ namespace UnityEngine
         }
 
         private static Store store;
+        private static string storePath;
 
         private static string FilePath
         {
@@ -108,9 +109,10 @@ namespace UnityEngine
         {
             get
             {
-                if (store == null)
+                if (store == null || storePath != FilePath)
                 {
-                    store = File.Exists(FilePath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(FilePath)) : new Store();
+                    storePath = FilePath;
+                    store = File.Exists(storePath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(storePath)) : new Store();
                 }
                 return store;
             }

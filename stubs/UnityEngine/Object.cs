@@ -99,6 +99,10 @@ namespace UnityEngine
             }
         }
 
+        private GameObject()
+        {
+        }
+
         public Transform transform
         {
             get { return (Transform)components[0]; }
@@ -159,9 +163,7 @@ namespace UnityEngine
 
         internal GameObject CloneTree(Dictionary<object, object> map)
         {
-            var copy = new GameObject(name) { active = active, tag = tag };
-            Host.roots.Remove(copy);
-            copy.components.Clear();
+            var copy = new GameObject { name = name, active = active, tag = tag };
             foreach (Component component in components)
             {
                 var clone = (Component)Activator.CreateInstance(component.GetType(), true);
