@@ -161,7 +161,7 @@ public static class MenuScene
         Set(uiStore,
             "item_MainCategory", tab,
             "item_SubCategory", packItem,
-            "pnl_SubCategory", UI("PackPanel", prefabs).gameObject);
+            "pnl_SubCategory", UI("PackPanel", prefabs));
     }
 
     private static GameObject UI(string name, Transform parent, params Type[] types)

@@ -11,7 +11,7 @@ namespace UnityEngine
     public static class Host
     {
         internal static List<GameObject> roots = new List<GameObject>();
-        internal static int frame;
+        private static int frame;
         private static bool loading;
         private static List<(int frame, MonoBehaviour target, string method)> invokes = new List<(int, MonoBehaviour, string)>();
         internal static List<AsyncOperation> operations = new List<AsyncOperation>();
