@@ -130,8 +130,20 @@ namespace UnityEngine
 
         private static void Set<T>(Dictionary<string, T> values, string key, T value)
         {
-            DeleteKey(key);
+            Remove(key);
             values[key] = value;
+            Save();
+        }
+
+        private static void Remove(string key)
+        {
+            Prefs.Int.Remove(key);
+            Prefs.Float.Remove(key);
+            Prefs.String.Remove(key);
+        }
+
+        private static void Save()
+        {
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Prefs));
         }
 
@@ -172,10 +184,8 @@ namespace UnityEngine
 
         public static void DeleteKey(string key)
         {
-            Prefs.Int.Remove(key);
-            Prefs.Float.Remove(key);
-            Prefs.String.Remove(key);
-            File.WriteAllText(FilePath, JsonSerializer.Serialize(Prefs));
+            Remove(key);
+            Save();
         }
     }
 
