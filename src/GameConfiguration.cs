@@ -60,7 +60,7 @@ public class GameConfiguration : MonoBehaviour
         SetIntegerGameKeyValue(gameGoldKey, 10);
         SetIntegerGameKeyValue(gamePlayerXPKey, 0);
         SetIntegerGameKeyValue(gamePlayerLevelKey, 1);
-        SetIntegerGameKeyValue(gamePlayerXPKey, 5);
+        SetIntegerGameKeyValue(gameEnergyKey, 5);
         SetIntegerGameKeyValue(gameSelectedWeapon, 0);
         SetStringGameKeyValue(gamePlayerNameKey, "Your Name");
     }

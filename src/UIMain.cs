@@ -108,6 +108,7 @@ public class UIMain : MonoBehaviour {
                 // The store page is built from the running app's identifier, so it always points
                 // at this build's listing.
                 Application.OpenURL("https://play.google.com/store/apps/details?id=" + Application.identifier);
+                SetGameAsRated();
                 OnNo();
             }),
             new KeyValuePair<string, System.Action>("No", OnNo));

@@ -192,7 +192,7 @@ public class UIManager : Singleton<UIManager>
         GameConfiguration.PlayButtonSound();
         // Only navigates when not already in the store, avoiding a duplicate history entry; the
         // category is set either way.
-        if (!activeScreen.screenID.Equals(UIScreenType.Store))
+        if (activeScreen == null || !activeScreen.screenID.Equals(UIScreenType.Store))
         {
             UIManager.Instance.GoToScreen(UIScreenType.Store);
         }
@@ -201,7 +201,7 @@ public class UIManager : Singleton<UIManager>
     private void OnGold()
     {
         GameConfiguration.PlayButtonSound();
-        if (!activeScreen.screenID.Equals(UIScreenType.Store))
+        if (activeScreen == null || !activeScreen.screenID.Equals(UIScreenType.Store))
         {
             UIManager.Instance.GoToScreen(UIScreenType.Store);
         }

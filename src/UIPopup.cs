@@ -225,10 +225,11 @@ public class UIPopup : MonoBehaviour
             this.buttons.SetActive(false);
         }
         gameObject.GetComponent<UIElementAnimationController>().enabled = true;
-        // Scale and alpha are set to 1 at once here; the slide is left to the animation
-        // controller.
+        // Scale and alpha are set to 1 at once here, stopping a shrink still running; the slide is
+        // left to the animation controller.
         transform.localScale = new Vector3(1, 1, 1);
         canvasGroup.alpha = 1;
+        isScaling = false;
         audioSource.Play();
     }
 

@@ -299,19 +299,21 @@ public class WeaponStore : MonoBehaviour
     private void DoInApp()
     {
         UIManager.Instance.DismissPopup();
-        IntegrationManager.Instance.PurchaseProduct(currentWeaponItem.weaponAttributes.purchasingAttributes.iAP.itemSKU, PurchaseWeaponByIAP);
+        WeaponItem item = currentWeaponItem;
+        IntegrationManager.Instance.PurchaseProduct(item.weaponAttributes.purchasingAttributes.iAP.itemSKU, () => PurchaseWeaponByIAP(item));
         GameConfiguration.PlayButtonSound();
     }
     /// <summary>
-    /// Runs as the purchase callback and acts on whichever weapon is current at that moment.
+    /// Runs as the purchase callback and acts on the weapon paid for, even if another is viewed by
+    /// then.
     /// </summary>
-    void PurchaseWeaponByIAP()
+    void PurchaseWeaponByIAP(WeaponItem item)
     {
-        GameConfiguration.SetIntegerGameKeyValue(currentWeaponItem.weaponAttributes.weaponName, 1);
-        GameConfiguration.SetIntegerGameKeyValue(GameConfiguration.gameSelectedWeapon, currentWeaponItem.weaponAttributes.weaponIndex);
+        GameConfiguration.SetIntegerGameKeyValue(item.weaponAttributes.weaponName, 1);
+        GameConfiguration.SetIntegerGameKeyValue(GameConfiguration.gameSelectedWeapon, item.weaponAttributes.weaponIndex);
 
-        currentWeaponItem.InitWeapon(currentWeaponItem.weaponAttributes, this);
-        InitWeapon(currentWeaponItem);
+        item.InitWeapon(item.weaponAttributes, this);
+        InitWeapon(item);
     }
 
     /// <summary>

@@ -37,7 +37,6 @@ public class MainMenuTests : MenuTest
         Do("click No");
         Assert.Null(PopupTitle());
 
-        Find<UIMain>().SetGameAsRated();
         Player.Launch();
         Assert.Null(PopupTitle());
     }

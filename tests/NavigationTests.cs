@@ -76,6 +76,15 @@ public class NavigationTests : MenuTest
         Popup().Find("Buttons").Find("Button1").GetComponent<Button>().onClick.Invoke();
         Assert.DoesNotContain("Open URL", Output);
 
+        Do("click Free Cash");
+        Player.Click("No");
+        Host.Run(0.2f);
+        Assert.InRange(popup.localScale.x, 0.01f, 0.99f);
+        Do("click Privacy Policy");
+        Assert.Equal("Confirmation", PopupTitle());
+        Do("click Yes");
+        Assert.Contains("Open URL: https://example.com/privacy", Output);
+
         Do("click Play", "click Next", "click Sniper");
         Player.Click("Select");
         Host.Run(0.06f);

@@ -31,6 +31,10 @@ public class StoreTests : MenuTest
         Assert.Contains("gold 500\n", Screen());
         Do("click OK", "click Back", "click GoldHeader");
         Assert.Contains("button Gold (off)\n  button Gold Pack", Screen());
+
+        UIManager.Instance.HideScreen(UIScreenType.Store);
+        Do("click CashHeader");
+        Assert.StartsWith("== Store ==", Screen());
     }
 
     [Fact]
