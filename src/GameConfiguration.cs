@@ -87,7 +87,7 @@ public class GameConfiguration : MonoBehaviour
     }
     public static void SetIntegerGameKeyValue(string keyName,int value)
     {
-        PlayerPrefs.SetInt(keyName, (int)value);
+        PlayerPrefs.SetInt(keyName, value);
     }
     /// <summary>
     /// Adds a signed delta and floors the result at 0. For example, 3 + (-5) = -2, which is stored

@@ -92,11 +92,10 @@ public class UIScreen : MonoBehaviour
         {
             for (int i = 0; i < ButtonToScreenList.Count; i++)
             {
-                var temp = ButtonToScreenList[i].button;
                 // Copied into a local so each listener keeps its own screen. A lambda that read
                 // ButtonToScreenList[i] would see the final i when clicked.
                 UIScreenType tempScreen = ButtonToScreenList[i].screen;
-                temp.onClick.AddListener(() => { UIManager.Instance.GoToScreen(tempScreen); });
+                ButtonToScreenList[i].button.onClick.AddListener(() => { UIManager.Instance.GoToScreen(tempScreen); });
             }
         }
 

@@ -73,7 +73,7 @@ public class UISetting : MonoBehaviour
     }
     private void OnDone()
     {
-        Singleton<UIManager>.Instance.GoBack();
+        UIManager.Instance.GoBack();
         GameConfiguration.PlayButtonSound();
 
     }

@@ -66,9 +66,7 @@ public class UIStoreSubCategory : MonoBehaviour
     string GetFirstAplhabet(string str)
     {
         char[] ch = str.ToCharArray();
-        string temp = ch[0].ToString();
-        
-        return temp;
+        return ch[0].ToString();
         
     }
     public string GetCategory()
