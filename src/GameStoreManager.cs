@@ -10,7 +10,7 @@ public class GameStoreManager : Singleton<GameStoreManager>
     /// Holds the pack of the last IAP request so the callback can check its SKU. A newer request
     /// replaces it.
     /// </summary>
-    SubCategoryAttributes itemSku;
+    SubCategoryAttributes pendingPack;
 
     #endregion
 
@@ -37,7 +37,7 @@ public class GameStoreManager : Singleton<GameStoreManager>
                 PurchaseByGold(item);
                 break;
             case PurchaseType.IAP:
-                itemSku = item;
+                pendingPack = item;
                 DoInApp(item.iAP.itemSKU);
                 break;
         }
@@ -91,13 +91,13 @@ public class GameStoreManager : Singleton<GameStoreManager>
     /// Grants only when a pack is pending and the SKU matches it, so a callback for a different SKU
     /// adds nothing.
     /// </summary>
-    void PurchaseCallBack(string Sku)
+    void PurchaseCallBack(string sku)
     {
-        if (itemSku != null)
+        if (pendingPack != null)
         {
-            if (Sku.Equals(itemSku.iAP.itemSKU))
+            if (sku.Equals(pendingPack.iAP.itemSKU))
             {
-                GameConfiguration.SetVariableIntegerGameKeyValue(itemSku.itemKey, itemSku.itemQuantity);
+                GameConfiguration.SetVariableIntegerGameKeyValue(pendingPack.itemKey, pendingPack.itemQuantity);
                 UpdateStats();
                 UIManager.Instance.ShowPopup(PopupInEffects.Top, UIPopupType.OneButtonPopup,
                                                    "Congratulations",

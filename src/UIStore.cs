@@ -106,20 +106,20 @@ public class UIStore : MonoBehaviour
     /// </summary>
     int GetIndexOfCategory(string category)
     {
-        int temp = 0;
+        int index = 0;
         int j = 0;
         foreach (Transform item in ref_SubCategories)
         {
             string cate = item.GetComponentInChildren<UIStoreSubCategory>().GetCategory();
             if (cate.Equals(category))
             {
-                temp = j;
+                index = j;
                 break;
             }
             j++;
         }
 
-        return temp;
+        return index;
     }
 
     /// <summary>

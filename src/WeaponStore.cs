@@ -73,13 +73,13 @@ public class WeaponStore : MonoBehaviour
     {
         foreach (Weapon item in weapons)
         {
-            GameObject itemWeapon1 = Instantiate(itemWeapon);
-            itemWeapon1.transform.SetParent(pnl_WeaponShowCase, false);
+            GameObject weaponObject = Instantiate(itemWeapon);
+            weaponObject.transform.SetParent(pnl_WeaponShowCase, false);
 
-            var item1 = itemWeapon1.GetComponent<WeaponItem>();
-            ref_Weapons.Add(item1);
+            var weaponItem = weaponObject.GetComponent<WeaponItem>();
+            ref_Weapons.Add(weaponItem);
 
-            item1.InitWeapon(item, this);
+            weaponItem.InitWeapon(item, this);
         }
 
         // The saved selection is used directly as a list index, so it must lie in 0 to
