@@ -9,7 +9,7 @@ public class UILoading : MonoBehaviour
 {
     [SerializeField]
     private Image img_Loading;
-    private AsyncOperation syn;
+    private AsyncOperation sceneLoad;
     // Use this for initialization
     void Start()
     {
@@ -19,12 +19,12 @@ public class UILoading : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (syn != null)
+        if (sceneLoad != null)
         {
 
             // AsyncOperation.progress stops at 0.9 until activation, so the bar does not reach
             // full before the scene switches.
-            img_Loading.fillAmount = syn.progress;
+            img_Loading.fillAmount = sceneLoad.progress;
         }
     }
     public void Init()
@@ -35,6 +35,6 @@ public class UILoading : MonoBehaviour
     }
     private void LoadScene()
     {
-        syn = SceneManager.LoadSceneAsync("GamePlay");
+        sceneLoad = SceneManager.LoadSceneAsync("GamePlay");
     }
 }
